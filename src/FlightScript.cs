@@ -35,8 +35,10 @@ public class FlightScript : MonoBehaviour {
 		
 		// Horizontal drives both the y and z angles.
 		Q.eulerAngles = new Vector3 (-V, Roll, -H);	
+		rigidbody.rotation *= Q;
 		
 		Vector3 Position = Vector3.forward;
 		Position = rigidbody.rotation * Position;
+		rigidbody.velocity = Position * AmbientSpeed;
 	}
 }
