@@ -36,18 +36,18 @@ public static class Host
         int frames = 1;
         try
         {
-        switch (w[0])
-        {
-            case "load": Application.LoadLevel(w[1]); break;
-            case "click": GUI.click = new Vector2(Number(w[1]), Number(w[2])); break;
-            case "press": Press(w[1]); break;
-            case "key": Input.pressed.Add((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
-            case "axis": Input.axes[w[1]] = Number(w[2]); break;
-            case "wait": frames = (int)Math.Round(Number(w[1]) / Time.fixedDeltaTime); break;
-            case "kill": Kill(line.Substring(5).Trim()); break;
-            case "gameover": ((GameManager)Object.FindObjectOfType(typeof(GameManager))).GameOver(); break;
-            default: throw new FormatException();
-        }
+            switch (w[0])
+            {
+                case "load": Application.LoadLevel(w[1]); break;
+                case "click": GUI.click = new Vector2(Number(w[1]), Number(w[2])); break;
+                case "press": Press(w[1]); break;
+                case "key": Input.pressed.Add((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
+                case "axis": Input.axes[w[1]] = Number(w[2]); break;
+                case "wait": frames = (int)Math.Round(Number(w[1]) / Time.fixedDeltaTime); break;
+                case "kill": Kill(line.Substring(5).Trim()); break;
+                case "gameover": ((GameManager)Object.FindObjectOfType(typeof(GameManager)))?.GameOver(); break;
+                default: throw new FormatException();
+            }
         }
         catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
         {
