@@ -67,10 +67,10 @@ public static class Host
     // The kit's damage system: the named object dies, killed by the player's plane.
     static void Kill(string name)
     {
-        GameObject target = Engine.Objects.FirstOrDefault(go => go.name == name && go.GetComponent<FlightOnDead>());
-        if (target == null) { output.AppendLine("nothing named " + name + " can die"); return; }
+        FlightOnDead dying = Engine.Objects.Where(go => go.name == name).Select(go => go.GetComponent<FlightOnDead>()).FirstOrDefault(d => d);
+        if (dying == null) { output.AppendLine("nothing named " + name + " can die"); return; }
         Component player = (Component)Object.FindObjectOfType(typeof(PlayerManager));
-        target.GetComponent<FlightOnDead>().OnDead(player ? player.gameObject : null);
+        dying.OnDead(player ? player.gameObject : null);
     }
 
     // A uGUI button's onClick, wired to the scene's TouchEvent.
@@ -167,7 +167,10 @@ public static class Host
                 : f.Name.EndsWith("G") ? Make(f.Name) : Make(f.Name, typeof(Text)));
         // The buttons' handlers share the setup screen's objects and sprites.
         foreach (FieldInfo f in typeof(TouchEvent).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-            if (typeof(SetupStart).GetField(f.Name) != null) f.SetValue(go.GetComponent<TouchEvent>(), typeof(SetupStart).GetField(f.Name).GetValue(setup));
+        {
+            FieldInfo shared = typeof(SetupStart).GetField(f.Name);
+            if (shared != null) f.SetValue(go.GetComponent<TouchEvent>(), shared.GetValue(setup));
+        }
     }
 
     static void Game()

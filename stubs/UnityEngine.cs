@@ -350,6 +350,8 @@ namespace UnityEngine
         {
             foreach (GameObject go in Objects.ToArray()) Object.Destroy(go);
             invocations.Clear();
+            awoken.Clear();
+            started.Clear();
         }
 
         static List<MonoBehaviour> Live() { return Objects.Where(go => go.activeSelf).SelectMany(go => go.components).OfType<MonoBehaviour>().ToList(); }
@@ -367,8 +369,8 @@ namespace UnityEngine
             live.ForEach(b => Send(b, "Update"));
             foreach (Invocation i in invocations.ToArray())
             {
-                if (!i.target) invocations.Remove(i);
-                if (!i.target || Time.time < i.due - Time.fixedDeltaTime / 2) continue;
+                if (!i.target) { invocations.Remove(i); continue; }
+                if (Time.time < i.due - Time.fixedDeltaTime / 2) continue;
                 if (i.rate > 0) i.due += i.rate; else invocations.Remove(i);
                 Send(i.target, i.method);
             }
