@@ -25,6 +25,13 @@ public class JobTests
     static GUI.Draw Drawn(string text) { return GUI.drawn.FirstOrDefault(d => d.text == text); }
     static string Click(string text) { Rect r = Drawn(text).rect; return Host.Do("click " + (r.x + 1) + " " + (r.y + 1)); }
 
+    // A saved game: the menu loads again from these PlayerPrefs.
+    static void Saved(params (string key, int value)[] prefs)
+    {
+        foreach (var (key, value) in prefs) PlayerPrefs.SetInt(key, value);
+        Host.Do("load mymenu");
+    }
+
     static string Mission(int level)
     {
         MenuStart.game_lv = level;
@@ -36,9 +43,7 @@ public class JobTests
     {
         Assert.Equal(new[] { 1, 1, 0, 1, 0, 5, 1 }, new[] { MenuStart.game_lv, MenuStart.pass_lv, MenuStart.game_score, MenuStart.ismusic,
             MenuStart.isXReverse, MenuStart.control_sen, MenuStart.isctype1 });
-        PlayerPrefs.SetInt("pass_lv", 30);
-        PlayerPrefs.SetInt("game_score", 900);
-        Host.Do("load mymenu");
+        Saved(("pass_lv", 30), ("game_score", 900));
         Assert.Equal(18, MenuStart.pass_lv);
         Assert.Equal("900", TextOf("GoldenText"));
     }
@@ -66,9 +71,7 @@ public class JobTests
     [Fact]
     public void AttackOnAnUnlockedLevelStartsTheMission()
     {
-        PlayerPrefs.SetInt("pass_lv", 3);
-        PlayerPrefs.SetInt("game_lv", 3);
-        Host.Do("load mymenu");
+        Saved(("pass_lv", 3), ("game_lv", 3));
         GameObject upgrade = Named("UpgradS"), settings = Named("SettingS");
         string shown = Click("Attack 3-18");
         string menuFrame = shown.Substring(0, shown.IndexOf("== scene game"));
@@ -88,11 +91,7 @@ public class JobTests
     [Fact]
     public void SettingsScreenFollowsTheSavedValues()
     {
-        PlayerPrefs.SetInt("ismusic", 0);
-        PlayerPrefs.SetInt("isctype1", 2);
-        PlayerPrefs.SetInt("isXReverse", 1);
-        PlayerPrefs.SetInt("control_sen", 7);
-        Host.Do("load mymenu");
+        Saved(("ismusic", 0), ("isctype1", 2), ("isXReverse", 1), ("control_sen", 7));
         Host.Do("press But_GoSetup_P");
         Assert.Equal("Settings", TextOf("TileText"));
         Assert.True(Named("SettingG").activeSelf && !Named("UpgradeG").activeSelf);
@@ -125,10 +124,7 @@ public class JobTests
     [Fact]
     public void UpgradeScreenShowsLevelsAndPoints()
     {
-        PlayerPrefs.SetInt("game_score", 5000);
-        PlayerPrefs.SetInt("plane_lv", 20);
-        PlayerPrefs.SetInt("base_lv", 3);
-        Host.Do("load mymenu");
+        Saved(("game_score", 5000), ("plane_lv", 20), ("base_lv", 3));
         Host.Do("press But_GoUpgrade_P");
         Assert.Equal("Upgrade", TextOf("TileText"));
         Assert.True(Named("UpgradeG").activeSelf && !Named("SettingG").activeSelf);
@@ -138,9 +134,7 @@ public class JobTests
     [Fact]
     public void UpgradesSpendPointsOnlyWhenTheySufficeAndUnderTheCap()
     {
-        PlayerPrefs.SetInt("game_score", 5000);
-        PlayerPrefs.SetInt("base_lv", 10);
-        Host.Do("load mymenu");
+        Saved(("game_score", 5000), ("base_lv", 10));
         Host.Do("press But_GoUpgrade_P");
         Host.Do("press But_Upgrade_S");
         Host.Do("press But_Upgrade_P");
