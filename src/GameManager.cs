@@ -404,7 +404,7 @@ public class GameManager : MonoBehaviour
 
         // The respawn is deferred by 5 seconds through a string method name, so renaming Regenrate
         // would silently stop respawns.
-        InvokeRepeating("Regenrate", 5f, 0f);
+        Invoke("Regenrate", 5f);
     }
     /// <summary>
     /// This spawns a fresh Canon at the position stored by the last Reborn call.

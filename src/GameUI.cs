@@ -152,7 +152,7 @@ public class GameUI : MonoBehaviour {
 
 
         //Hide target
-        InvokeRepeating("HideTarget",3,0f);
+        Invoke("HideTarget",3);
 
         // The ad class is loaded now so LoadAd runs before any interstitial is shown from a
         // dialog.
@@ -231,7 +231,7 @@ public class GameUI : MonoBehaviour {
                     PlayerPrefs.SetInt("game_score", MenuStart.game_score);
 
 
-                    InvokeRepeating("DelayWin", 2, 0f);
+                    Invoke("DelayWin", 2);
                 }
                 if (play)
                 {
@@ -311,7 +311,8 @@ public class GameUI : MonoBehaviour {
                     // Player was lost (e.g. destroyed and respawned), so references are fetched
                     // again.
                     play = (PlayerController)FindObjectOfType(typeof(PlayerController));
-                    weapon = play.GetComponent<WeaponController>();
+                    if (play)
+                        weapon = play.GetComponent<WeaponController>();
 			    }
 			    break;
 			
@@ -425,7 +426,8 @@ public class GameUI : MonoBehaviour {
         HP_Add = hpAdd;
         hp_add_flg = true;
         // Shows the HP bonus label for 2 seconds.
-        InvokeRepeating("HideHP", 2, 0f);
+        CancelInvoke("HideHP");
+        Invoke("HideHP", 2);
 
     }
     private void HideHP()

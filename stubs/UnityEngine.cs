@@ -94,10 +94,15 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        // A rate of 0 calls the method once, after the delay.
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        // Calls the method once, after the delay.
+        public void Invoke(string methodName, float time)
         {
-            Engine.invocations.Add(new Engine.Invocation { target = this, method = methodName, due = Time.time + time, rate = repeatRate });
+            Engine.invocations.Add(new Engine.Invocation { target = this, method = methodName, due = Time.time + time });
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            Engine.invocations.RemoveAll(i => i.target == this && i.method == methodName);
         }
     }
 
@@ -339,7 +344,7 @@ namespace UnityEngine
         {
             public MonoBehaviour target;
             public string method;
-            public float due, rate;
+            public float due;
         }
 
         public static readonly List<GameObject> Objects = new List<GameObject>();
@@ -371,7 +376,7 @@ namespace UnityEngine
             {
                 if (!i.target) { invocations.Remove(i); continue; }
                 if (Time.time < i.due - Time.fixedDeltaTime / 2) continue;
-                if (i.rate > 0) i.due += i.rate; else invocations.Remove(i);
+                invocations.Remove(i);
                 Send(i.target, i.method);
             }
             for (int pass = 0; pass < 2; pass++)

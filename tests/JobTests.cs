@@ -224,6 +224,8 @@ public class JobTests
         Assert.Equal(2, Engine.Objects.Count(go => go.name == "Canon(Clone)"));
         Host.Do("wait 0.1");
         Assert.Equal(place.z, Engine.Objects.Last(go => go.name == "Canon(Clone)").transform.position.z);
+        Host.Do("wait 10");
+        Assert.Equal(3, Engine.Objects.Count(go => go.name == "Canon(Clone)"));
     }
 
     [Fact]
