@@ -41,7 +41,7 @@ public class SetupStart : MonoBehaviour {
 
 		// 0 shows the settings group and any other value shows the upgrade group. The title text
 		// follows the same choice.
-		if (MenuStart.setting_mode == 0) {
+		if (MenuStart.setting_mode == MenuStart.MODE_SETTINGS) {
 			SettingG.SetActive(true);
 			UpgradeG.SetActive(false);
 			instruction = TileText.GetComponent<Text>();
@@ -159,7 +159,7 @@ public class SetupStart : MonoBehaviour {
 	/// without further wiring.
 	/// </summary>
 	void OnGUI() {
-		if (MenuStart.setting_mode == 1) {
+		if (MenuStart.setting_mode == MenuStart.MODE_UPGRADE) {
 			instruction = GoldenText.GetComponent<Text>();
 			instruction.text = "" + MenuStart.game_score;
 		}

@@ -40,13 +40,13 @@ public class TouchEvent : MonoBehaviour {
 	public void But_GoSetup_P() {
 		audio.PlayOneShot(sound_btn);
 		// This is set before the load because SetupStart reads it in Start to pick the group.
-		MenuStart.setting_mode = 0;
+		MenuStart.setting_mode = MenuStart.MODE_SETTINGS;
 		Application.LoadLevel("setup");
 	}
 
 	public void But_GoUpgrade_P() {
 		audio.PlayOneShot(sound_btn);
-		MenuStart.setting_mode = 1;
+		MenuStart.setting_mode = MenuStart.MODE_UPGRADE;
 		Application.LoadLevel("setup");
 	}
 
