@@ -268,8 +268,8 @@ public class GameUI : MonoBehaviour {
 
                     // Fill width is proportional to HP, e.g. 50 of 100 HP on a 540 px fill draws
                     // 270 px.
-                    float lifepwa = (float)hp * (float)lifepw2 / (float)play.GetComponent<DamageManager>().HPmax;
-                    float hp_rate = (float)hp / (float)play.GetComponent<DamageManager>().HPmax;
+                    float lifepwa = hp * lifepw2 / play.GetComponent<DamageManager>().HPmax;
+                    float hp_rate = (float)hp / play.GetComponent<DamageManager>().HPmax;
                     GUI.DrawTexture(new Rect(lifepx,lifepy,lifepw,lifeph),gui_hpbot);
                     // Above 45% health the good texture is used, otherwise the low one.
                     if (hp_rate > 0.45f)
