@@ -22,7 +22,7 @@ public class GameManager : MonoBehaviour
     public GameObject DeathPlane;
     public GameObject mship;
     public Rigidbody clone;
-    private Vector3 tempv3;
+    private Vector3 rebornPosition;
     /// <summary>
     /// These are static, so their values outlive this component and carry over between scene loads.
     /// Each level branch in Awake must set them again.
@@ -400,7 +400,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void Reborn(GameObject newobj)
     {
-        tempv3 = newobj.transform.position;
+        rebornPosition = newobj.transform.position;
 
         // The respawn is deferred by 5 seconds through a string method name, so renaming Regenrate
         // would silently stop respawns.
@@ -411,7 +411,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void Regenrate()
     {
-        Instantiate(Canon, tempv3, Quaternion.identity);
+        Instantiate(Canon, rebornPosition, Quaternion.identity);
     }
 
     public void GameOver()

@@ -32,7 +32,7 @@ public class MenuStart : MonoBehaviour {
     public GameObject GoldenText;
 	// Use this for initialization
 
-    private float iconK, iconH, iconX1, iconY1;
+    private float iconW, iconH, iconX1, iconY1;
     private float iconLX, iconRX, iconLW;
     public static int game_score = 0;
     private Text instruction;
@@ -78,9 +78,9 @@ public class MenuStart : MonoBehaviour {
         iconLX = 0;
         iconLW = Screen.width*0.15f;
         iconRX = Screen.width-iconLW;
-        iconK = Screen.width*0.3f;
+        iconW = Screen.width*0.3f;
         iconH = Screen.height * 0.2f;
-        iconX1 = Screen.width / 2 - iconK / 2;
+        iconX1 = Screen.width / 2 - iconW / 2;
         iconY1 = Screen.height-(iconH+Screen.height*0.05f);
 
 
@@ -136,7 +136,7 @@ public class MenuStart : MonoBehaviour {
         // sound.
         if(MenuStart.pass_lv>= MenuStart.game_lv)
         {
-            if (GUI.Button(new Rect(iconX1, iconY1, iconK, iconH), "Attack " + MenuStart.game_lv + "-"+MenuStart.maxlevel))
+            if (GUI.Button(new Rect(iconX1, iconY1, iconW, iconH), "Attack " + MenuStart.game_lv + "-"+MenuStart.maxlevel))
             {
                 GetComponent<AudioSource>().PlayOneShot(sound_btn);
 
@@ -158,11 +158,11 @@ public class MenuStart : MonoBehaviour {
         }
         else
         {
-            if (GUI.Button(new Rect(iconX1, iconY1, iconK, iconH), "Attack " + MenuStart.game_lv + "-" + MenuStart.maxlevel))
+            if (GUI.Button(new Rect(iconX1, iconY1, iconW, iconH), "Attack " + MenuStart.game_lv + "-" + MenuStart.maxlevel))
             {
                 GetComponent<AudioSource>().PlayOneShot(sound_btn);
             }
-            GUI.DrawTexture(new Rect(iconX1, iconY1, iconK, iconH), lockicon);
+            GUI.DrawTexture(new Rect(iconX1, iconY1, iconW, iconH), lockicon);
         }
       
 
